@@ -1,0 +1,295 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// One test a job of the design, each through play's scenes.
+public class JobTests : GameTest
+{
+	[Fact]
+	public void Job01_StartReachesTheMenuLaidOutForTheScreenAndPlaysMusic()
+	{
+		Screen.SetResolution(1920, 1280, true);
+		Host.Load("loading");
+		Host.Run(1);
+		AssertScene("menu");
+		Assert.True(Shown("MAGIC ISLAND BOWLING"));
+		string[] buttons = { "button_start_game.png", "button_new_game.png", "map_button.png", "button_settings.png", "button_credits.png" };
+		for (int i = 0; i < buttons.Length; i++)
+			Assert.Equal(new Rect(704, 400 + 180 * i, 510, 108), Box(buttons[i]));
+		AudioSource music = Find("Music").audio;
+		Assert.True(music.isPlaying);
+		Assert.Contains(music.clip.name, new[] { "island_theme", "sea_breeze" });
+
+		// A piece is also chosen by the second property, from the pieces whose info.y is 1.
+		Host.Load("menu");
+		MusicManager manager = Find("Music").GetComponent<MusicManager>();
+		manager.property1 = false;
+		manager.property2 = true;
+		Host.Step();
+		Assert.Contains(Find("Music").audio.clip.name, new[] { "sea_breeze", "night_tide" });
+	}
+
+	[Fact]
+	public void Job02_StartContinuesTheSavedLevel()
+	{
+		PlayerPrefs.SetString("AppKeyStore", "protolevel3");
+		Open("menu");
+		Tap(400, 220);
+		AssertScene("loading_switch");
+		Host.Run(1);
+		AssertScene("protolevel3");
+	}
+
+	[Fact]
+	public void Job03_NewGameSavesTheFirstLevelAndTellsTheStory()
+	{
+		PlayerPrefs.SetString("AppKeyStore", "protolevel9");
+		Open("menu");
+		Tap(400, 310);
+		Host.Run(1);
+		AssertScene("story");
+		Assert.Equal("protolevel1", PlayerPrefs.GetString("AppKeyStore"));
+	}
+
+	[Fact]
+	public void Job04_MapOpensTheLevelsUpToTheSavedOne()
+	{
+		PlayerPrefs.SetString("AppKeyStore", "protolevel2");
+		Open("menu");
+		Tap(400, 400);
+		Assert.Equal(20, Buttons("empty_button.png").Count);
+		Assert.Equal(18, Buttons("empty_button.png").Count(b => b.disabled && b.color.Equals(Color.gray)));
+		Assert.True(Shown("20"));
+		Assert.True(Buttons("button_new_level.png").Single().disabled);
+		Tap(480, 150);
+		Host.Run(1);
+		AssertScene("menu");
+		Tap(160, 50);
+		Assert.Empty(Buttons("empty_button.png"));
+		Assert.Single(Buttons("button_start_game.png"));
+		Tap(400, 400);
+		Tap(320, 150);
+		Host.Run(1);
+		AssertScene("protolevel2");
+	}
+
+	[Fact]
+	public void Job05_RandomLevelIsBuiltFromItsSeedAndReplayedTheSame()
+	{
+		PlayerPrefs.SetString("AppKeyStore", "protolevel17");
+		Open("menu");
+		Tap(400, 400);
+		Tap(480, 540);
+		Host.Run(1);
+		AssertScene("randomL");
+		while (Find("LevelCreator").transform.childCount == 0)
+			Host.Step();
+		Transform creator = Find("LevelCreator").transform;
+		string layout = Layout(creator);
+		Assert.Contains("Magic Ball(Clone)", layout);
+		int balls = Enumerable.Range(0, creator.childCount).Count(i => creator.GetChild(i).gameObject.activeSelf && creator.GetChild(i).GetComponent<MagicBall>());
+		Assert.Equal(balls, Find("Level Manager").GetComponent<LevelMainScript>().MaxMagicBalls);
+		Press(KeyCode.Escape);
+		Tap(400, 310);
+		AssertScene("randomLReplay");
+		Host.Step();
+		Assert.Equal(layout, Layout(Find("LevelCreator").transform));
+	}
+
+	static string Layout(Transform creator)
+	{
+		return string.Join(" ", Enumerable.Range(0, creator.childCount).Select(i => creator.GetChild(i)).Where(t => t).Select(t => t.name + t.position));
+	}
+
+	[Fact]
+	public void Job06_SettingsAreChangedSavedAndAppliedFromTheMenuAndThePause()
+	{
+		Open("menu");
+		Tap(400, 490);
+		Assert.Empty(Buttons("button_start_game.png"));
+		Tap(700, 190);
+		Tap(700, 290);
+		Tap(700, 390);
+		Tap(700, 510);
+		Assert.Equal("4;0;0", PlayerPrefs.GetString("Settings"));
+		Assert.Equal(4, QualitySettings.GetQualityLevel());
+		Assert.Equal(0, AudioListener.volume);
+		Assert.Single(Buttons("button_start_game.png"));
+
+		Open("protolevel1");
+		Press(KeyCode.Escape);
+		Tap(400, 410);
+		Assert.Empty(Buttons("button_continue.png"));
+		Assert.True(SettingsScreen.active);
+		Tap(700, 290);
+		Tap(700, 510);
+		Assert.Equal("4;1;0", PlayerPrefs.GetString("Settings"));
+		Assert.Single(Buttons("button_continue.png"));
+	}
+
+	[Fact]
+	public void Job07_CreditsShowFor17Seconds()
+	{
+		Open("menu");
+		Tap(400, 580);
+		Assert.NotNull(Find("Credits(Clone)"));
+		Assert.Empty(Buttons("button_start_game.png"));
+		Host.Run(17.1f);
+		Assert.Null(Find("Credits(Clone)"));
+		Assert.Single(Buttons("button_start_game.png"));
+		Assert.True(Shown("MAGIC ISLAND BOWLING"));
+	}
+
+	[Fact]
+	public void Job08_LoadingScreenLowersASmallAndroidDevice()
+	{
+		PlayerPrefs.SetString("Settings", "5;1;1");
+		Host.SetDevice(RuntimePlatform.Android, 64);
+		Host.Load("loading");
+		Host.Run(1);
+		AssertScene("menu");
+		Assert.Equal(320, Screen.width);
+		Assert.Equal(480, Screen.height);
+		Assert.Equal("0;0;0.9", PlayerPrefs.GetString("Settings"));
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
+	}
+
+	[Fact]
+	public void Job09_StoryEndsInTheTutorialWhichATapLeaves()
+	{
+		Open("story");
+		Animator character = Find("Story Character").GetComponent<Animator>();
+		Assert.True(character.GetBool("idle"));
+		Host.Run(2);
+		Assert.Equal(0, Find("Story Character").animation["story1"].speed);
+		Assert.Equal(0, Camera.main.animation["story1_cam"].speed);
+		Host.Run(17);
+		Assert.Equal(1, Camera.main.animation["story1_cam"].speed);
+		Assert.False(character.GetBool("idle"));
+		Host.Run(2);
+		Assert.True(Find("Boat").GetComponent<MoveUp>().enabled);
+		Assert.Equal("protolevel1", PlayerPrefs.GetString("AppKeyStore"));
+		Host.Run(3);
+		AssertScene("tutorial");
+		Timer timer = Find("Level Manager").GetComponent<Timer>();
+		Host.Step();
+		float stopped_at = timer.time;
+		Press(KeyCode.Escape);
+		Host.Run(1);
+		Assert.Equal(stopped_at, timer.time);
+		Assert.Empty(Buttons("button_continue.png"));
+		Tap(500, 300);
+		AssertScene("protolevel1");
+	}
+
+	[Fact]
+	public void Job10_LevelControlsWalkAimZoomAndFire()
+	{
+		Open("protolevel1");
+		Host.Run(1.5f);
+		Assert.True(Shown("Time:118"));
+		Hold(900, 600, 0.5f);
+		Assert.Equal(0.5f, Find("Player").GetComponent<MoveInACircleAround>().degress, 2);
+		Hold(60, 570, 0.5f);
+		Assert.True(Find("Cannon").transform.forward.y > 0.2f);
+		Hold(190, 570, 1);
+		Assert.True(Find("Cannon").transform.forward.y < -0.2f);
+		Tap(60, 440);
+		Assert.Equal(3, Find("Aim Camera").GetComponent<Camera>().depth);
+		Tap(60, 440);
+		Assert.Equal(3, Find("Aim Camera").GetComponent<Camera>().depth);
+		Host.Run(1);
+		Tap(60, 440);
+		Assert.Equal(-1, Find("Aim Camera").GetComponent<Camera>().depth);
+		Tap(500, 300);
+		Tap(500, 300);
+		Host.Run(2.5f);
+		Tap(500, 300);
+		Assert.Single(Host.Scene(), g => g.name == "Bullet(Clone)");
+		Host.Run(1);
+		Tap(500, 300);
+		Assert.Equal(2, Host.Scene().Count(g => g.name == "Bullet(Clone)"));
+	}
+
+	[Fact]
+	public void Job11_ShotWallsCollectTheirBallsAndWinTheLevel()
+	{
+		PlayerPrefs.SetString("AppKeyStore", "protolevel1");
+		Open("protolevel1");
+		Host.Run(3);
+		Tap(500, 300);
+		Host.Run(2);
+		Assert.Null(Find("Wall A Ball"));
+		Assert.Equal(1, Find("Level Manager").GetComponent<LevelMainScript>().nrOfMagicBalls);
+		Hold(900, 600, Mathf.PI / 2);
+		Host.Run(2);
+		Tap(500, 300);
+		Host.Run(4);
+		Assert.True(Shown("You have won!"));
+		Assert.NotNull(Find("WinEffect(Clone)"));
+		Tap(580, 430);
+		Assert.Equal("protolevel2", PlayerPrefs.GetString("AppKeyStore"));
+		Host.Run(1);
+		AssertScene("protolevel2");
+	}
+
+	[Fact]
+	public void Job12_PauseMenuAndBackgroundFreezeTheLevel()
+	{
+		Open("protolevel1");
+		Press(KeyCode.Escape);
+		Timer timer = Find("Level Manager").GetComponent<Timer>();
+		Assert.Single(Buttons("button_continue.png"));
+		Assert.True(Buttons("button_right.png").Single().disabled);
+		Assert.Equal(0, Find("Terrain").audio.volume);
+		Host.Step();
+		float paused_at = timer.time;
+		Host.Run(1);
+		Assert.Equal(paused_at, timer.time);
+		Tap(400, 220);
+		Host.Run(0.5f);
+		Assert.Empty(Buttons("button_continue.png"));
+		Assert.True(timer.time < paused_at);
+		Host.Background(true);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Single(Buttons("button_continue.png"));
+		Host.Background(false);
+		Assert.Equal(1, Time.timeScale);
+		Tap(400, 510);
+		Host.Run(1);
+		AssertScene("menu");
+	}
+
+	[Fact]
+	public void Job13_FinalLevelIsLostWhenTimeRunsOut()
+	{
+		Open("theFinal");
+		Assert.True(Shown("Coins:0"));
+		Assert.Empty(Buttons("button_right.png"));
+		Host.Run(61);
+		Assert.True(Shown("Game Over!"));
+		Assert.NotNull(Find("LoseEffect(Clone)"));
+		Tap(300, 430);
+		AssertScene("loading_switch");
+		Host.Run(1);
+		AssertScene("theFinal");
+	}
+
+	[Fact]
+	public void Job14_PushedCrateFallsSlidesAndStopsAndTheMoverMoves()
+	{
+		Open("protolevel1");
+		GameObject crate = Find("Crate");
+		Host.Run(0.5f);
+		Assert.True(crate.transform.position.y < 2.5f && crate.transform.position.x > -6);
+		Host.Run(4);
+		Assert.False(crate.GetComponent<GravityMoveController>().activ);
+		Assert.True(crate.GetComponent<Gravity>().enabled);
+		Vector3 stopped = crate.transform.position;
+		Assert.InRange(stopped.x, -1, 2);
+		Assert.InRange(stopped.y, 0.4f, 0.6f);
+		Host.Run(1);
+		Assert.Equal(stopped, crate.transform.position);
+		Assert.Equal(5.5f, Find("Drifter").transform.position.x, 1);
+	}
+}
