@@ -66,8 +66,8 @@ public static class Program
 	// positions, and the PlayerPrefs.
 	static void Show()
 	{
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "scene {0} ({1}), time {2:0.00}, time scale {3}",
-			Application.loadedLevelName, Application.loadedLevel, Time.time, Time.timeScale));
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "scene {0} ({1}), time {2:0.00}, time scale {3}, screen {4}x{5}",
+			Application.loadedLevelName, Application.loadedLevel, Time.time, Time.timeScale, Screen.width, Screen.height));
 		foreach (object e in UI.firstToolkit.elements) {
 			UITextInstance t = e as UITextInstance;
 			UISprite s = e as UISprite;

@@ -45,6 +45,23 @@ public abstract class GameTest
 		Host.Step();
 	}
 
+	// From the player's start, once the first shot's three seconds have passed.
+	protected static void ShootFirstWall()
+	{
+		Host.Run(3);
+		Tap(500, 300);
+		Host.Run(2);
+	}
+
+	// A quarter turn round the island, then a shot.
+	protected static void ShootSecondWall()
+	{
+		Hold(900, 600, Mathf.PI / 2);
+		Host.Run(2);
+		Tap(500, 300);
+		Host.Run(4);
+	}
+
 	protected static List<UIButton> Buttons(string image)
 	{
 		return UI.firstToolkit.elements.OfType<UIButton>().Where(b => !b.hidden && b.filename == image).ToList();

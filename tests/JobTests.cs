@@ -216,15 +216,10 @@ public class JobTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel1");
 		Open("protolevel1");
-		Host.Run(3);
-		Tap(500, 300);
-		Host.Run(2);
+		ShootFirstWall();
 		Assert.Null(Find("Wall A Ball"));
 		Assert.Equal(1, Find("Level Manager").GetComponent<LevelMainScript>().nrOfMagicBalls);
-		Hold(900, 600, Mathf.PI / 2);
-		Host.Run(2);
-		Tap(500, 300);
-		Host.Run(4);
+		ShootSecondWall();
 		Assert.True(Shown("You have won!"));
 		Assert.NotNull(Find("WinEffect(Clone)"));
 		Tap(580, 430);
