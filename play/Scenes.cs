@@ -186,7 +186,9 @@ public static class Scenes
 		if (!creator) return;
 		LevelCrator builder = Make("LevelCreator").AddComponent<LevelCrator>();
 		GameObject pick_up = Effect("Pick Up", 1);
-		builder.objects = new GameObject[] { Wall("Wall", 0, 0, null, pick_up, true) };
+		GameObject long_wall = Wall("Long Wall", 0, 0, null, pick_up, true);
+		long_wall.GetComponent<BoxCollider>().size = new Vector3(3, 2, 0.5f);
+		builder.objects = new GameObject[] { Wall("Wall", 0, 0, null, pick_up, true), long_wall };
 		builder.hinge = Host.Prefab("Hinge");
 		builder.hinge.AddComponent<BoxCollider>();
 		builder.magicballproto = Ball(Host.Prefab("Magic Ball"), null, pick_up);
