@@ -37,20 +37,9 @@ public static class Program
 				continue;
 			Console.WriteLine("> " + line.Trim());
 			switch (w[0]) {
-				case "tap":
-					Host.Touch(Number(w[1]), Number(w[2]));
-					Host.Step();
-					Host.Release();
-					break;
-				case "hold":
-					Host.Touch(Number(w[1]), Number(w[2]));
-					Host.Run(Number(w[3]));
-					Host.Release();
-					break;
-				case "key":
-					Host.Key(Enum.Parse<KeyCode>(w[1]));
-					Host.Step();
-					break;
+				case "tap": Host.Tap(Number(w[1]), Number(w[2])); break;
+				case "hold": Host.Hold(Number(w[1]), Number(w[2]), Number(w[3])); break;
+				case "key": Host.Press(Enum.Parse<KeyCode>(w[1])); break;
 				case "wait": Host.Run(Number(w[1])); break;
 				case "background": Host.Background(true); break;
 				case "foreground": Host.Background(false); break;

@@ -85,15 +85,39 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Scene() { return objects.Where(g => g.inScene); }
 
-		public static void Touch(float x, float y)
+		internal static List<GameObject> Active() { return Scene().Where(g => g.activeInHierarchy).ToList(); }
+
+		static void Touch(float x, float y)
 		{
 			Input.touching = Input.began = true;
 			Input.touchStart = Input.touchPosition = new Vector2(x, y);
 		}
 
-		public static void Release() { Input.touching = false; }
+		static void Release() { Input.touching = false; }
 
-		public static void Key(KeyCode key) { Input.pressed = key; }
+		static void Key(KeyCode key) { Input.pressed = key; }
+
+		// A touch for one frame.
+		public static void Tap(float x, float y)
+		{
+			Touch(x, y);
+			Step();
+			Release();
+		}
+
+		public static void Hold(float x, float y, float seconds)
+		{
+			Touch(x, y);
+			Run(seconds);
+			Release();
+		}
+
+		// A key pressed for one frame.
+		public static void Press(KeyCode key)
+		{
+			Key(key);
+			Step();
+		}
 
 		// The app goes to the background (true) or comes back (false).
 		public static void Background(bool paused)
@@ -127,7 +151,7 @@ namespace UnityEngine
 				Physics.Step(dt);
 			}
 			Each("Update");
-			foreach (Animation a in Scene().Where(g => g.activeInHierarchy).Select(g => g.animation).Where(a => a && a.enabled).ToList()) a.Advance(dt);
+			foreach (Animation a in Active().Select(g => g.animation).Where(a => a && a.enabled).ToList()) a.Advance(dt);
 			Resume(false);
 			Each("OnGUI");
 			Resume(true);
@@ -140,7 +164,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours()
 		{
-			return Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		static bool Live(MonoBehaviour b) { return b && b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy; }
@@ -222,11 +246,7 @@ namespace UnityEngine
 			if (loadRequest < 0) return;
 			int index = loadRequest;
 			loadRequest = -1;
-			foreach (GameObject g in objects.ToList()) {
-				Transform t = g.transform;
-				while (!t.root) t = t.parent;
-				if (g.inScene && !t.gameObject.kept) Kill(g);
-			}
+			foreach (GameObject g in objects.ToList()) if (g.inScene && !g.rootObject.kept) Kill(g);
 			UI.firstToolkit = new UI();
 			Application.loadedLevel = index;
 			Application.loadedLevelName = sceneNames[index];

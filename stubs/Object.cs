@@ -65,29 +65,26 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return active && (transform.root || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 
-		// Prefabs and their children stay out of the scene: no messages, no physics, not found.
-		internal bool inScene
+		internal GameObject rootObject
 		{
 			get
 			{
 				Transform t = transform;
 				while (!t.root) t = t.parent;
-				return !t.gameObject.prefab && !destroyed;
+				return t.gameObject;
 			}
 		}
+
+		// Prefabs and their children stay out of the scene: no messages, no physics, not found.
+		internal bool inScene { get { return !rootObject.prefab && !destroyed; } }
 
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = new T();
-			Attach(c);
-			return c;
-		}
-
-		internal void Attach(Component c)
-		{
 			c.gameObject = this;
 			components.Add(c);
-			if (inScene && activeInHierarchy && c is MonoBehaviour) Host.Call((MonoBehaviour)c, "Awake", null);
+			if (inScene && activeInHierarchy && c is MonoBehaviour) Host.Call((MonoBehaviour)(Component)c, "Awake", null);
+			return c;
 		}
 
 		public T GetComponent<T>() where T : Component

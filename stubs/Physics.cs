@@ -51,14 +51,14 @@ namespace UnityEngine
 
 		static List<Collider> Colliders()
 		{
-			return Host.Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+			return Host.Active().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 		}
 
 		// Non-kinematic rigidbodies fall and move by their velocity; boxes that overlap where either
 		// collider is a trigger tell both objects once on entering and once on parting.
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody r in Host.Scene().Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r && !r.isKinematic).ToList()) {
+			foreach (Rigidbody r in Host.Active().Select(g => g.rigidbody).Where(r => r && !r.isKinematic).ToList()) {
 				r.velocity += gravity * dt;
 				r.transform.position += r.velocity * dt;
 			}

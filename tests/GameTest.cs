@@ -25,40 +25,20 @@ public abstract class GameTest
 		Host.Step();
 	}
 
-	protected static void Tap(float x, float y)
-	{
-		Host.Touch(x, y);
-		Host.Step();
-		Host.Release();
-	}
-
-	protected static void Hold(float x, float y, float seconds)
-	{
-		Host.Touch(x, y);
-		Host.Run(seconds);
-		Host.Release();
-	}
-
-	protected static void Press(KeyCode key)
-	{
-		Host.Key(key);
-		Host.Step();
-	}
-
 	// From the player's start, once the first shot's three seconds have passed.
 	protected static void ShootFirstWall()
 	{
 		Host.Run(3);
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		Host.Run(2);
 	}
 
 	// A quarter turn round the island, then a shot.
 	protected static void ShootSecondWall()
 	{
-		Hold(900, 600, Mathf.PI / 2);
+		Host.Hold(900, 600, Mathf.PI / 2);
 		Host.Run(2);
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		Host.Run(4);
 	}
 

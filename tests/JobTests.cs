@@ -34,7 +34,7 @@ public class JobTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel3");
 		Open("menu");
-		Tap(400, 220);
+		Host.Tap(400, 220);
 		AssertScene("loading_switch");
 		Host.Run(1);
 		AssertScene("protolevel3");
@@ -45,7 +45,7 @@ public class JobTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel9");
 		Open("menu");
-		Tap(400, 310);
+		Host.Tap(400, 310);
 		Host.Run(1);
 		AssertScene("story");
 		Assert.Equal("protolevel1", PlayerPrefs.GetString("AppKeyStore"));
@@ -56,19 +56,19 @@ public class JobTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel2");
 		Open("menu");
-		Tap(400, 400);
+		Host.Tap(400, 400);
 		Assert.Equal(20, Buttons("empty_button.png").Count);
 		Assert.Equal(18, Buttons("empty_button.png").Count(b => b.disabled && b.color.Equals(Color.gray)));
 		Assert.True(Shown("20"));
 		Assert.True(Buttons("button_new_level.png").Single().disabled);
-		Tap(480, 150);
+		Host.Tap(480, 150);
 		Host.Run(1);
 		AssertScene("menu");
-		Tap(160, 50);
+		Host.Tap(160, 50);
 		Assert.Empty(Buttons("empty_button.png"));
 		Assert.Single(Buttons("button_start_game.png"));
-		Tap(400, 400);
-		Tap(320, 150);
+		Host.Tap(400, 400);
+		Host.Tap(320, 150);
 		Host.Run(1);
 		AssertScene("protolevel2");
 	}
@@ -78,8 +78,8 @@ public class JobTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel17");
 		Open("menu");
-		Tap(400, 400);
-		Tap(480, 540);
+		Host.Tap(400, 400);
+		Host.Tap(480, 540);
 		Host.Run(1);
 		AssertScene("randomL");
 		while (Find("LevelCreator").transform.childCount == 0)
@@ -89,8 +89,8 @@ public class JobTests : GameTest
 		Assert.Contains("Magic Ball(Clone)", layout);
 		int balls = Enumerable.Range(0, creator.childCount).Count(i => creator.GetChild(i).gameObject.activeSelf && creator.GetChild(i).GetComponent<MagicBall>());
 		Assert.Equal(balls, Find("Level Manager").GetComponent<LevelMainScript>().MaxMagicBalls);
-		Press(KeyCode.Escape);
-		Tap(400, 310);
+		Host.Press(KeyCode.Escape);
+		Host.Tap(400, 310);
 		AssertScene("randomLReplay");
 		Host.Step();
 		Assert.Equal(layout, Layout(Find("LevelCreator").transform));
@@ -105,24 +105,24 @@ public class JobTests : GameTest
 	public void Job06_SettingsAreChangedSavedAndAppliedFromTheMenuAndThePause()
 	{
 		Open("menu");
-		Tap(400, 490);
+		Host.Tap(400, 490);
 		Assert.Empty(Buttons("button_start_game.png"));
-		Tap(700, 190);
-		Tap(700, 290);
-		Tap(700, 390);
-		Tap(700, 510);
+		Host.Tap(700, 190);
+		Host.Tap(700, 290);
+		Host.Tap(700, 390);
+		Host.Tap(700, 510);
 		Assert.Equal("4;0;0", PlayerPrefs.GetString("Settings"));
 		Assert.Equal(4, QualitySettings.GetQualityLevel());
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Single(Buttons("button_start_game.png"));
 
 		Open("protolevel1");
-		Press(KeyCode.Escape);
-		Tap(400, 410);
+		Host.Press(KeyCode.Escape);
+		Host.Tap(400, 410);
 		Assert.Empty(Buttons("button_continue.png"));
 		Assert.True(SettingsScreen.active);
-		Tap(700, 290);
-		Tap(700, 510);
+		Host.Tap(700, 290);
+		Host.Tap(700, 510);
 		Assert.Equal("4;1;0", PlayerPrefs.GetString("Settings"));
 		Assert.Single(Buttons("button_continue.png"));
 	}
@@ -131,7 +131,7 @@ public class JobTests : GameTest
 	public void Job07_CreditsShowFor17Seconds()
 	{
 		Open("menu");
-		Tap(400, 580);
+		Host.Tap(400, 580);
 		Assert.NotNull(Find("Credits(Clone)"));
 		Assert.Empty(Buttons("button_start_game.png"));
 		Host.Run(17.1f);
@@ -174,11 +174,11 @@ public class JobTests : GameTest
 		Timer timer = Find("Level Manager").GetComponent<Timer>();
 		Host.Step();
 		float stopped_at = timer.time;
-		Press(KeyCode.Escape);
+		Host.Press(KeyCode.Escape);
 		Host.Run(1);
 		Assert.Equal(stopped_at, timer.time);
 		Assert.Empty(Buttons("button_continue.png"));
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		AssertScene("protolevel1");
 	}
 
@@ -188,26 +188,26 @@ public class JobTests : GameTest
 		Open("protolevel1");
 		Host.Run(1.5f);
 		Assert.True(Shown("Time:118"));
-		Hold(900, 600, 0.5f);
+		Host.Hold(900, 600, 0.5f);
 		Assert.Equal(0.5f, Find("Player").GetComponent<MoveInACircleAround>().degress, 2);
-		Hold(60, 570, 0.5f);
+		Host.Hold(60, 570, 0.5f);
 		Assert.True(Find("Cannon").transform.forward.y > 0.2f);
-		Hold(190, 570, 1);
+		Host.Hold(190, 570, 1);
 		Assert.True(Find("Cannon").transform.forward.y < -0.2f);
-		Tap(60, 440);
+		Host.Tap(60, 440);
 		Assert.Equal(3, Find("Aim Camera").GetComponent<Camera>().depth);
-		Tap(60, 440);
+		Host.Tap(60, 440);
 		Assert.Equal(3, Find("Aim Camera").GetComponent<Camera>().depth);
 		Host.Run(1);
-		Tap(60, 440);
+		Host.Tap(60, 440);
 		Assert.Equal(-1, Find("Aim Camera").GetComponent<Camera>().depth);
-		Tap(500, 300);
-		Tap(500, 300);
+		Host.Tap(500, 300);
+		Host.Tap(500, 300);
 		Host.Run(2.5f);
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		Assert.Single(Host.Scene(), g => g.name == "Bullet(Clone)");
 		Host.Run(1);
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		Assert.Equal(2, Host.Scene().Count(g => g.name == "Bullet(Clone)"));
 	}
 
@@ -222,7 +222,7 @@ public class JobTests : GameTest
 		ShootSecondWall();
 		Assert.True(Shown("You have won!"));
 		Assert.NotNull(Find("WinEffect(Clone)"));
-		Tap(580, 430);
+		Host.Tap(580, 430);
 		Assert.Equal("protolevel2", PlayerPrefs.GetString("AppKeyStore"));
 		Host.Run(1);
 		AssertScene("protolevel2");
@@ -232,7 +232,7 @@ public class JobTests : GameTest
 	public void Job12_PauseMenuAndBackgroundFreezeTheLevel()
 	{
 		Open("protolevel1");
-		Press(KeyCode.Escape);
+		Host.Press(KeyCode.Escape);
 		Timer timer = Find("Level Manager").GetComponent<Timer>();
 		Assert.Single(Buttons("button_continue.png"));
 		Assert.True(Buttons("button_right.png").Single().disabled);
@@ -241,7 +241,7 @@ public class JobTests : GameTest
 		float paused_at = timer.time;
 		Host.Run(1);
 		Assert.Equal(paused_at, timer.time);
-		Tap(400, 220);
+		Host.Tap(400, 220);
 		Host.Run(0.5f);
 		Assert.Empty(Buttons("button_continue.png"));
 		Assert.True(timer.time < paused_at);
@@ -250,7 +250,7 @@ public class JobTests : GameTest
 		Assert.Single(Buttons("button_continue.png"));
 		Host.Background(false);
 		Assert.Equal(1, Time.timeScale);
-		Tap(400, 510);
+		Host.Tap(400, 510);
 		Host.Run(1);
 		AssertScene("menu");
 	}
@@ -264,7 +264,7 @@ public class JobTests : GameTest
 		Host.Run(61);
 		Assert.True(Shown("Game Over!"));
 		Assert.NotNull(Find("LoseEffect(Clone)"));
-		Tap(300, 430);
+		Host.Tap(300, 430);
 		AssertScene("loading_switch");
 		Host.Run(1);
 		AssertScene("theFinal");

@@ -9,7 +9,7 @@ public class RuleTests : GameTest
 	public void StartWithoutASavedGameTellsTheStory()
 	{
 		Open("menu");
-		Tap(400, 220);
+		Host.Tap(400, 220);
 		Host.Run(1);
 		AssertScene("story");
 	}
@@ -19,10 +19,10 @@ public class RuleTests : GameTest
 	{
 		PlayerPrefs.SetString("AppKeyStore", "theFinal");
 		Open("menu");
-		Tap(400, 400);
+		Host.Tap(400, 400);
 		Assert.DoesNotContain(Buttons("empty_button.png"), b => b.disabled);
 		Assert.False(Buttons("button_new_level.png").Single().disabled);
-		Tap(800, 450);
+		Host.Tap(800, 450);
 		Host.Run(1);
 		AssertScene("theFinal");
 	}
@@ -34,7 +34,7 @@ public class RuleTests : GameTest
 		Open("protolevel1");
 		ShootFirstWall();
 		ShootSecondWall();
-		Tap(580, 430);
+		Host.Tap(580, 430);
 		Host.Run(1);
 		AssertScene("protolevel2");
 		Assert.Equal("protolevel5", PlayerPrefs.GetString("AppKeyStore"));
@@ -44,7 +44,7 @@ public class RuleTests : GameTest
 	public void AShotIntoABallBurstsAndIsRemoved()
 	{
 		Open("protolevel1");
-		Hold(190, 570, 0.6f);
+		Host.Hold(190, 570, 0.6f);
 		ShootFirstWall();
 		Assert.NotNull(Find("Burst(Clone)"));
 		Assert.Null(Find("Bullet(Clone)"));
@@ -57,8 +57,8 @@ public class RuleTests : GameTest
 	{
 		Open("protolevel4");
 		Host.Run(2);
-		Press(KeyCode.Escape);
-		Tap(400, 310);
+		Host.Press(KeyCode.Escape);
+		Host.Tap(400, 310);
 		AssertScene("loading_switch");
 		Host.Run(0.1f);
 		AssertScene("protolevel4");
@@ -72,16 +72,16 @@ public class RuleTests : GameTest
 		PlayerPrefs.SetString("AppKeyStore", "theFinal");
 		Open("theFinal");
 		// Holding the right half fires once and walks a quarter turn; a tap fires again.
-		Hold(900, 300, Mathf.PI / 2);
+		Host.Hold(900, 300, Mathf.PI / 2);
 		Host.Run(2);
-		Tap(300, 300);
+		Host.Tap(300, 300);
 		Host.Run(4);
 		Assert.True(Shown("You have won!"));
-		Tap(580, 430);
+		Host.Tap(580, 430);
 		Assert.Equal("randomL", PlayerPrefs.GetString("AppKeyStore"));
 		Host.Run(1);
 		AssertScene("lastStory");
-		Tap(500, 300);
+		Host.Tap(500, 300);
 		AssertScene("menu");
 	}
 }
