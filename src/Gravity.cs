@@ -55,14 +55,14 @@ public float precision;
 		}
 		
 		//hängt von hit[1] nach vorne ab
-		if(hit[2].point.y >= hit[3].point.y)
+		if(hit[4].point.y >= hit[3].point.y)
 		{
-		surfacenormal[1] = hit[3].point - hit[2].point;
+		surfacenormal[1] = hit[3].point - hit[4].point;
 			
 		}
 		else
 		{
-		surfacenormal[1] = hit[2].point - hit[3].point;
+		surfacenormal[1] = hit[4].point - hit[3].point;
 		}
 		
 		
@@ -97,12 +97,12 @@ public float precision;
 			// A level pair of probes gives y of 0 and leaves the position unchanged on that axis.
 			if(surfacenormal[0].y != 0)
 			{
-				// The step is a unit length each physics tick, independent of the frame time.
-				transform.position +=  new Vector3(surfacenormal[0].x,surfacenormal[0].y,0);
+				// The step is a unit length each second, scaled by the physics tick.
+				transform.position +=  new Vector3(surfacenormal[0].x,surfacenormal[0].y,0)*Time.deltaTime;
 			}
 			if(surfacenormal[1].y != 0)
 			{
-				transform.position += new Vector3(0,surfacenormal[1].y,surfacenormal[1].z);
+				transform.position += new Vector3(0,surfacenormal[1].y,surfacenormal[1].z)*Time.deltaTime;
 			}
 		}
 		

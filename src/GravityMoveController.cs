@@ -58,14 +58,14 @@ public 	Vector3 force_vector;
 		}
 		
 		//hängt von hit[1] nach vorne ab
-		if(hit[2].point.y >= hit[3].point.y)
+		if(hit[4].point.y >= hit[3].point.y)
 		{
-		surfacenormal[1] = hit[3].point - hit[2].point;
+		surfacenormal[1] = hit[3].point - hit[4].point;
 			
 		}
 		else
 		{
-		surfacenormal[1] = hit[2].point - hit[3].point;
+		surfacenormal[1] = hit[4].point - hit[3].point;
 		}
 		
 		
@@ -103,15 +103,9 @@ public 	Vector3 force_vector;
 			{
 				// On ground the vertical part is dropped so sliding stays level.
 				force_vector.y = 0;
-				// Friction only reduces positive components; a negative x or z is never reduced.
-				if(force_vector.x > 0)
-				{
-				force_vector.x -= info.friction*Time.deltaTime;
-				}
-				if(force_vector.z > 0)
-				{
-				force_vector.z -= (Time.deltaTime*info.friction);
-				}
+				// Friction brings x and z towards zero, whichever their sign.
+				force_vector.x = Mathf.MoveTowards(force_vector.x, 0, info.friction*Time.deltaTime);
+				force_vector.z = Mathf.MoveTowards(force_vector.z, 0, Time.deltaTime*info.friction);
 				transform.forward = force_vector;
 			Vector3 vector = force_vector; 
 			vector.Normalize();
@@ -131,9 +125,9 @@ public 	Vector3 force_vector;
 			transform.Translate(Vector3.forward*Time.deltaTime*speed_of_calculation);
 			}
 			
-				// With y cleared above, the slide ends when x and z are both at or below zero, and
+				// With y cleared above, the slide ends when friction has brought x and z to zero, and
 				// the push is reloaded for the next activation.
-				if(force_vector.x <= 0 && force_vector.y <= 0 && force_vector.z <= 0)
+				if(force_vector.x == 0 && force_vector.y == 0 && force_vector.z == 0)
 				{
 				activ = false;
 				UpdateData();

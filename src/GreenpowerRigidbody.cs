@@ -11,7 +11,7 @@ public float friction;
 	 Vector3 lastVaildPosition;
 
 	void Start(){
-		
+		lastVaildPosition = transform.position;
 	}
 	
 	void Update() 

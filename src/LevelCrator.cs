@@ -54,19 +54,20 @@ public class LevelCrator : MonoBehaviour
 								int w = (int)(Random.value * 4);
 								if (w < 2) {
 										bool b = false;
-										// The cosine and sine use two separate random angles, so
-										// the point lies inside the square of side 2*radius rather
-										// than on the circle.
-										objs.Add ((GameObject)Instantiate (go, transform.position + new Vector3 (radius * Mathf.Cos (Random.value * Mathf.PI * 2), transform.position.y + go.collider.bounds.size.y / 2, radius * Mathf.Sin (Random.value * Mathf.PI * 2)), Quaternion.Euler (0, Random.value * 360, 0)));
+										// The cosine and sine share one random angle, so the point
+										// lies on the circle.
+										float angle = Random.value * Mathf.PI * 2;
+										objs.Add ((GameObject)Instantiate (go, transform.position + new Vector3 (radius * Mathf.Cos (angle), go.collider.bounds.size.y / 2, radius * Mathf.Sin (angle)), Quaternion.Euler (0, Random.value * 360, 0)));
 										objs [i].transform.forward = new Vector3 ((objs [i].transform.position - transform.position).x, 0, (objs [i].transform.position - transform.position).z);
 										print (go.collider.bounds.size.y);
-										// b only keeps the result of the last object in the list,
-										// which is the new object itself, so an earlier overlap
-										// can be overwritten.
+										// An overlap with an earlier object ends the check with b
+										// false; otherwise the new object itself, last in the list,
+										// leaves b true.
 										foreach (GameObject x in objs) {
 												if (x.collider.bounds.Intersects (objs [i].collider.bounds) && x != objs [i]) {
 														b = false;
 														objs [i].SetActive (false);
+														break;
 												} else {
 														b = true;
 												}
@@ -110,11 +111,13 @@ public class LevelCrator : MonoBehaviour
 										}
 								} else {
 										bool b = false;
-										objs.Add ((GameObject)Instantiate (hinge, transform.position + new Vector3 (radius * Mathf.Cos (Random.value * Mathf.PI * 2), transform.position.y + hinge.collider.bounds.size.y / 2 * hinge.transform.localScale.y - HingesDampen, radius * Mathf.Sin (Random.value * Mathf.PI * 2)), Quaternion.Euler (0, Random.value * 360, 0)));
+										float angle = Random.value * Mathf.PI * 2;
+										objs.Add ((GameObject)Instantiate (hinge, transform.position + new Vector3 (radius * Mathf.Cos (angle), hinge.collider.bounds.size.y / 2 * hinge.transform.localScale.y - HingesDampen, radius * Mathf.Sin (angle)), Quaternion.Euler (0, Random.value * 360, 0)));
 										foreach (GameObject x in objs) {
 												if (x.collider.bounds.Intersects (objs [i].collider.bounds) && x != objs [i]) {
 														b = false;
 														objs [i].SetActive (false);
+														break;
 												} else {
 														b = true;
 												}

@@ -37,7 +37,7 @@ public class Story1Controller : MonoBehaviour {
 	public void InBoat(){
 		GetComponent<Animator> ().SetBool ("idle", true); 
 		gameObject.AddComponent<MoveUp> ().enabled = true; 
-		gameObject.AddComponent<MoveUp> ().speed = -3; 
+		gameObject.GetComponent<MoveUp> ().speed = -3; 
 		boat.gameObject.GetComponent<MoveUp> ().enabled = true; 
 		StartCoroutine ("End");
 

@@ -132,7 +132,7 @@ namespace UnityEngine
 		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p) { return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z; }
+		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
 		public bool Intersects(Bounds b)
 		{
 			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
@@ -149,6 +149,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return System.Math.Abs(f); }
 		public static float Round(float f) { return (float)System.Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
+		public static float MoveTowards(float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + System.Math.Sign(target - current) * maxDelta; }
 	}
 
 	// The engine's generator: one state, read and set through seed, so a seed repeats a sequence.

@@ -168,8 +168,12 @@ public class JobTests : GameTest
 		Assert.False(character.GetBool("idle"));
 		Host.Run(2);
 		Assert.True(Find("Boat").GetComponent<MoveUp>().enabled);
+		// In the boat the character sinks at the speed InBoat gives it.
+		float boarded_at = Find("Story Character").transform.position.y;
+		Host.Run(1);
+		Assert.Equal(boarded_at - 3, Find("Story Character").transform.position.y, 1);
 		Assert.Equal("protolevel1", PlayerPrefs.GetString("AppKeyStore"));
-		Host.Run(3);
+		Host.Run(2);
 		AssertScene("tutorial");
 		Timer timer = Find("Level Manager").GetComponent<Timer>();
 		Host.Step();
@@ -286,5 +290,33 @@ public class JobTests : GameTest
 		Host.Run(1);
 		Assert.Equal(stopped, crate.transform.position);
 		Assert.Equal(5.5f, Find("Drifter").transform.position.x, 1);
+
+		// A push to the left slides as far as one to the right.
+		Open("protolevel1");
+		crate = Find("Crate");
+		crate.GetComponent<GravityMoveController>().direction = new Vector3(-1, 0, 0);
+		crate.GetComponent<GravityMoveController>().UpdateData();
+		Host.Run(4.5f);
+		Assert.InRange(crate.transform.position.x, -13, -11);
+
+		// A slide that ends against a block goes back to where the crate stood, not to the origin.
+		Open("protolevel1");
+		crate = Find("Crate");
+		new GameObject("Block").AddComponent<BoxCollider>().transform.position = new Vector3(-2, 0.5f, -6);
+		Host.Run(4.5f);
+		Assert.Equal(new Vector3(-6, 0, -6), Vector3.Scale(crate.transform.position, new Vector3(1, 0, 1)));
+
+		// Off the edge of a ledge along x, an object slides down in small steps and keeps its z.
+		GameObject ledge = new GameObject("Ledge");
+		ledge.AddComponent<BoxCollider>().size = new Vector3(10, 0.5f, 4);
+		ledge.transform.position = new Vector3(-5, 0.25f, 10);
+		GameObject rock = new GameObject("Rock");
+		rock.AddComponent<BoxCollider>();
+		rock.AddComponent<Gravity>().precision = 0.1f;
+		rock.transform.position = new Vector3(0.2f, 1, 10);
+		Host.Run(1);
+		Assert.InRange(rock.transform.position.x, 0.5f, 0.55f);
+		Assert.InRange(rock.transform.position.y, 0.4f, 0.6f);
+		Assert.Equal(10, rock.transform.position.z);
 	}
 }
