@@ -39,45 +39,45 @@ public float precision;
 		//S
 		Physics.Raycast(transform.position - new Vector3 (0,0,collider.bounds.extents.z)  , Physics.gravity, out hit[4]);
 		
-		Vector3[] surfacenormal = new Vector3[2];
+		Vector3[] slope = new Vector3[2];
 		
 		//hängt von hit[1] nach links ab
 		if(hit[1].point.y >= hit[2].point.y)
 		{
 		// Vector from the higher of the two x-side probes down to the lower one, so its y is never
 		// positive.
-		surfacenormal[0] = hit[2].point - hit[1].point;
+		slope[0] = hit[2].point - hit[1].point;
 			
 		}
 		else
 		{
-		surfacenormal[0] = hit[1].point - hit[2].point;
+		slope[0] = hit[1].point - hit[2].point;
 		}
 		
 		//hängt von hit[1] nach vorne ab
 		if(hit[4].point.y >= hit[3].point.y)
 		{
-		surfacenormal[1] = hit[3].point - hit[4].point;
+		slope[1] = hit[3].point - hit[4].point;
 			
 		}
 		else
 		{
-		surfacenormal[1] = hit[4].point - hit[3].point;
+		slope[1] = hit[4].point - hit[3].point;
 		}
 		
 		
-		bool skiping  = true;
+		bool airborne  = true;
 		
 		foreach(RaycastHit h in hit)
 		{
 		// A distance of 0 means the ray hit nothing, so only real hits count as ground.
 		if( h.distance <= collider.bounds.extents.y+precision && h.distance != 0)
 		{
-		skiping  = false;
+		airborne  = false;
 		}
 		}
 		
-		if( skiping )
+		if( airborne )
 		{
 			// Translate uses local axes, so a rotated object falls along its own axes rather than
 			// world down.
@@ -92,17 +92,17 @@ public float precision;
 		
 		else
 		{
-			surfacenormal[0].Normalize();
-			surfacenormal[1].Normalize();
+			slope[0].Normalize();
+			slope[1].Normalize();
 			// A level pair of probes gives y of 0 and leaves the position unchanged on that axis.
-			if(surfacenormal[0].y != 0)
+			if(slope[0].y != 0)
 			{
 				// The step is a unit length each second, scaled by the physics tick.
-				transform.position +=  new Vector3(surfacenormal[0].x,surfacenormal[0].y,0)*Time.deltaTime;
+				transform.position +=  new Vector3(slope[0].x,slope[0].y,0)*Time.deltaTime;
 			}
-			if(surfacenormal[1].y != 0)
+			if(slope[1].y != 0)
 			{
-				transform.position += new Vector3(0,surfacenormal[1].y,surfacenormal[1].z)*Time.deltaTime;
+				transform.position += new Vector3(0,slope[1].y,slope[1].z)*Time.deltaTime;
 			}
 		}
 		

@@ -44,42 +44,42 @@ public 	Vector3 force_vector;
 		//S
 		Physics.Raycast(transform.position - new Vector3 (0,0,collider.bounds.extents.z)  , Physics.gravity, out hit[4]);
 		
-		Vector3[] surfacenormal = new Vector3[2];
+		Vector3[] slope = new Vector3[2];
 		
 		//hängt von hit[1] nach links ab
 		if(hit[1].point.y >= hit[2].point.y)
 		{
-		surfacenormal[0] = hit[2].point - hit[1].point;
+		slope[0] = hit[2].point - hit[1].point;
 			
 		}
 		else
 		{
-		surfacenormal[0] = hit[1].point - hit[2].point;
+		slope[0] = hit[1].point - hit[2].point;
 		}
 		
 		//hängt von hit[1] nach vorne ab
 		if(hit[4].point.y >= hit[3].point.y)
 		{
-		surfacenormal[1] = hit[3].point - hit[4].point;
+		slope[1] = hit[3].point - hit[4].point;
 			
 		}
 		else
 		{
-		surfacenormal[1] = hit[4].point - hit[3].point;
+		slope[1] = hit[4].point - hit[3].point;
 		}
 		
 		
-		bool skiping  = true;
+		bool airborne  = true;
 		
 		foreach(RaycastHit h in hit)
 		{
 		if( h.distance <= collider.bounds.extents.y + 0.01f && h.distance != 0)
 		{
-		skiping  = false;
+		airborne  = false;
 		}
 		}
 			
-			if( skiping  )
+			if( airborne  )
 			{
 				// Gravity keeps adding to the push while airborne, so the heading bends downward
 				// over time.

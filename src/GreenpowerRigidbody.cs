@@ -8,10 +8,10 @@ public float friction;
 	
 	
 	
-	 Vector3 lastVaildPosition;
+	 Vector3 lastValidPosition;
 
 	void Start(){
-		lastVaildPosition = transform.position;
+		lastValidPosition = transform.position;
 	}
 	
 	void Update() 
@@ -28,9 +28,9 @@ public float friction;
 	        // A blocked forward ray restores the last position that had a clear ray.
 	        if (Physics.Raycast(transform.position,transform.forward,scaled_forward.magnitude)) {
 	            //cancel the last movement, since it made an intersection
-	            transform.position = lastVaildPosition;
+	            transform.position = lastValidPosition;
 	        } else {
-	            lastVaildPosition = transform.position;
+	            lastValidPosition = transform.position;
 	        }
 			}
 		}

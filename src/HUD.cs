@@ -11,7 +11,7 @@ public class HUD : MonoBehaviour
 	private UITextInstance time;
 	private UITextInstance won;
 	private UITextInstance gameover;
-	private UITextInstance fps;
+	private UITextInstance coins;
 	
 	public Timer timer = null;
 	public Color timer_gui_color;
@@ -73,7 +73,7 @@ public class HUD : MonoBehaviour
 		time.setColorForAllLetters(timer_gui_color);
 		// Right-aligned by subtracting the width of a long sample string, so the text fits while
 		// the numbers stay shorter than it.
-		fps = fnt.addTextInstance("", Screen.width - fnt.sizeForText("Performace:100000").x*scale,0.0f,scale);
+		coins = fnt.addTextInstance("", Screen.width - fnt.sizeForText("Performace:100000").x*scale,0.0f,scale);
 		
 		button_crosshair = UIButton.create("button_crosshair.png", "button_crosshair_pressed.png", 0, (int)GUISizer.createSize(0, 384, 960, 640).y);
 		button_up = UIButton.create("button_up.png", "button_up_pressed.png", 0, (int)GUISizer.createSize(0, 512, 960, 640).y);
@@ -268,10 +268,10 @@ public class HUD : MonoBehaviour
 								// Replays go through the "loading_switch" scene; the LoadScene
 								// carrier survives the load and holds the name of the target
 								// scene.
-								GameObject gg = new GameObject("12345");
-								gg.AddComponent<LoadScene>();
-								DontDestroyOnLoad(gg);
-								gg.GetComponent<LoadScene>().Name = Application.loadedLevelName;
+								GameObject loader = new GameObject("12345");
+								loader.AddComponent<LoadScene>();
+								DontDestroyOnLoad(loader);
+								loader.GetComponent<LoadScene>().Name = Application.loadedLevelName;
 								Application.LoadLevel("loading_switch");
 								
 							} else {
@@ -331,10 +331,10 @@ public class HUD : MonoBehaviour
 	                                                             }
 							}
 							 
-							GameObject gg = new GameObject("12345");
-							gg.AddComponent<LoadScene>();
-							DontDestroyOnLoad(gg);
-							gg.GetComponent<LoadScene>().Name = LevelMainScript.instance.next_level;
+							GameObject loader = new GameObject("12345");
+							loader.AddComponent<LoadScene>();
+							DontDestroyOnLoad(loader);
+							loader.GetComponent<LoadScene>().Name = LevelMainScript.instance.next_level;
 							Application.LoadLevel("loading_switch");
 						}
 					} else if(replay_button.highlighted) {
@@ -365,7 +365,7 @@ public class HUD : MonoBehaviour
 					// calls, so this can run every frame.
 					if(this.timer.time < 0)
 						this.Lose();
-					fps.text = "Coins:"+theRealFinalPoints;
+					coins.text = "Coins:"+theRealFinalPoints;
 					if(Input.GetKeyDown(KeyCode.Escape) || button_pause.highlighted) {
 						paused = true;
 						paused_flare.hidden = false;
@@ -387,10 +387,10 @@ public class HUD : MonoBehaviour
 					}
 					
 					if(replay_button.highlighted) {
-						GameObject gg = new GameObject("12345");
-						gg.AddComponent<LoadScene>();
-						DontDestroyOnLoad(gg);
-						gg.GetComponent<LoadScene>().Name = Application.loadedLevelName;
+						GameObject loader = new GameObject("12345");
+						loader.AddComponent<LoadScene>();
+						DontDestroyOnLoad(loader);
+						loader.GetComponent<LoadScene>().Name = Application.loadedLevelName;
 						Application.LoadLevel("loading_switch");
 					}
 					if(nextlevel_button.highlighted) {
@@ -399,10 +399,10 @@ public class HUD : MonoBehaviour
 						PlayerPrefs.SetString("AppKeyStore","randomL");
 						PlayerPrefs.Save();
 						
-						GameObject gg = new GameObject("12345");
-						gg.AddComponent<LoadScene>();
-						DontDestroyOnLoad(gg);
-						gg.GetComponent<LoadScene>().Name = "lastStory";
+						GameObject loader = new GameObject("12345");
+						loader.AddComponent<LoadScene>();
+						DontDestroyOnLoad(loader);
+						loader.GetComponent<LoadScene>().Name = "lastStory";
 						Application.LoadLevel("loading_switch");
 					}
 				}
@@ -431,10 +431,10 @@ public class HUD : MonoBehaviour
 							Destroy(item);
 						Destroy(lc);
 					}
-					GameObject gg = new GameObject("12345");
-					gg.AddComponent<LoadScene>();
-					DontDestroyOnLoad(gg);
-					gg.GetComponent<LoadScene>().Name = "menu";
+					GameObject loader = new GameObject("12345");
+					loader.AddComponent<LoadScene>();
+					DontDestroyOnLoad(loader);
+					loader.GetComponent<LoadScene>().Name = "menu";
 					Application.LoadLevel("loading_switch");
 				}
 				
@@ -631,12 +631,12 @@ public class HUD : MonoBehaviour
 	}
 	
 	private IEnumerator ReplayOutOfMenu() {
-		GameObject gg = new GameObject("12345");
-		gg.AddComponent<LoadScene>();
-		DontDestroyOnLoad(gg);
+		GameObject loader = new GameObject("12345");
+		loader.AddComponent<LoadScene>();
+		DontDestroyOnLoad(loader);
 		// Zero wait tells the loading scene to switch at once.
-		gg.GetComponent<LoadScene>().waitTime = 0.0f;
-		gg.GetComponent<LoadScene>().Name = Application.loadedLevelName;
+		loader.GetComponent<LoadScene>().waitTime = 0.0f;
+		loader.GetComponent<LoadScene>().Name = Application.loadedLevelName;
 		Application.LoadLevel("loading_switch");
 		yield return new WaitForEndOfFrame();
 	}

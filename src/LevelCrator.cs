@@ -14,9 +14,9 @@ public class LevelCrator : MonoBehaviour
 		public MagicBall magicballproto;
 		public int maxObjCount;
 		public float HingesDampen = 3;
-		private  List<GameObject> ms = new List<GameObject>();
+		private  List<GameObject> magicBalls = new List<GameObject>();
 		public List<GameObject> objs;
-		private bool t;
+		private bool pushed;
 		public Texture loading_Texture;
 		// Use this for initialization
 		void  Start ()
@@ -32,12 +32,12 @@ public class LevelCrator : MonoBehaviour
 		// Update is called once per frame
 		private bool redoing = false;
 		public int seed;
-		private bool b;
+		private bool built;
 		void  Update ()
 		{
-				// Runs once after 1.1 seconds, when b becomes true, or again on any frame while
+				// Runs once after 1.1 seconds, when built becomes true, or again on any frame while
 				// redoing is set.
-				if (Time.timeSinceLevelLoad > 1.1f && !b || redoing) {
+				if (Time.timeSinceLevelLoad > 1.1f && !built || redoing) {
 						// Reseeding here makes a redo rebuild exactly the same layout as the first
 						// build.
 						Random.seed = seed;
@@ -53,26 +53,26 @@ public class LevelCrator : MonoBehaviour
 								// are hinges.
 								int w = (int)(Random.value * 4);
 								if (w < 2) {
-										bool b = false;
+										bool free = false;
 										// The cosine and sine share one random angle, so the point
 										// lies on the circle.
 										float angle = Random.value * Mathf.PI * 2;
 										objs.Add ((GameObject)Instantiate (go, transform.position + new Vector3 (radius * Mathf.Cos (angle), go.collider.bounds.size.y / 2, radius * Mathf.Sin (angle)), Quaternion.Euler (0, Random.value * 360, 0)));
 										objs [i].transform.forward = new Vector3 ((objs [i].transform.position - transform.position).x, 0, (objs [i].transform.position - transform.position).z);
 										print (go.collider.bounds.size.y);
-										// An overlap with an earlier object ends the check with b
+										// An overlap with an earlier object ends the check with free
 										// false; otherwise the new object itself, last in the list,
-										// leaves b true.
+										// leaves free true.
 										foreach (GameObject x in objs) {
 												if (x.collider.bounds.Intersects (objs [i].collider.bounds) && x != objs [i]) {
-														b = false;
+														free = false;
 														objs [i].SetActive (false);
 														break;
 												} else {
-														b = true;
+														free = true;
 												}
 										}
-										if (b) {
+										if (free) {
 												objs [i].transform.parent = transform;
 												// w of 0 places a single wall with one ball; w of 1
 												// adds a second wall turned 90 degrees beside it and
@@ -84,7 +84,7 @@ public class LevelCrator : MonoBehaviour
 														mb.transform.parent = transform;
 														mb.transform.position += new Vector3 (0, magicballproto.GetComponent<SphereCollider>().radius, 0);
 														mb.gameObject.AddComponent<DependsTo>().o = objs [i];
-														ms.Add (mb.gameObject);
+														magicBalls.Add (mb.gameObject);
 														objs [i].collider.enabled = true;
 														LevelMainScript.instance.MaxMagicBalls++;
 												} else {
@@ -103,26 +103,26 @@ public class LevelCrator : MonoBehaviour
 														mb.transform.position += new Vector3 (0, magicballproto.GetComponent<SphereCollider>().radius, 0);
 														mb.transform.position += new Vector3 (0, magicballproto.GetComponent<SphereCollider>().radius, 0);
 														mb.gameObject.AddComponent<DependsTo>().o = objs [i];
-														ms.Add (mb.gameObject);
+														magicBalls.Add (mb.gameObject);
 														LevelMainScript.instance.MaxMagicBalls++;		
 														objCount++;		
 														i++;
 												}
 										}
 								} else {
-										bool b = false;
+										bool free = false;
 										float angle = Random.value * Mathf.PI * 2;
 										objs.Add ((GameObject)Instantiate (hinge, transform.position + new Vector3 (radius * Mathf.Cos (angle), hinge.collider.bounds.size.y / 2 * hinge.transform.localScale.y - HingesDampen, radius * Mathf.Sin (angle)), Quaternion.Euler (0, Random.value * 360, 0)));
 										foreach (GameObject x in objs) {
 												if (x.collider.bounds.Intersects (objs [i].collider.bounds) && x != objs [i]) {
-														b = false;
+														free = false;
 														objs [i].SetActive (false);
 														break;
 												} else {
-														b = true;
+														free = true;
 												}
 										}
-										if (b) {
+										if (free) {
 					
 												objs [i].transform.parent = transform;
 												MagicBall mb = (MagicBall)Instantiate (magicballproto, objs [i].transform.position, magicballproto.transform.rotation);
@@ -132,7 +132,7 @@ public class LevelCrator : MonoBehaviour
 												mb.transform.position += new Vector3 (0, magicballproto.GetComponent<SphereCollider>().radius, 0);
 												mb.transform.position += new Vector3 (0, magicballproto.GetComponent<SphereCollider>().radius, 0);
 												mb.gameObject.AddComponent<DependsTo>().o = objs [i];
-												ms.Add (mb.gameObject);
+												magicBalls.Add (mb.gameObject);
 												LevelMainScript.instance.MaxMagicBalls++;
 										}
 								}
@@ -154,12 +154,12 @@ public class LevelCrator : MonoBehaviour
 										go.collider.enabled = false;
 								}
 						}
-						b = true;
+						built = true;
 						// Balls lying inside an object are pushed out by one and a half times its
 						// extents, and balls whose object got hidden are removed from the count.
-						foreach (GameObject go in ms) {
+						foreach (GameObject go in magicBalls) {
 								foreach (GameObject go1 in objs) {
-										if (go.gameObject.collider.bounds.Intersects (go1.collider.bounds)) {
+										if (go.collider.bounds.Intersects (go1.collider.bounds)) {
 												go.transform.position = go1.transform.position + new Vector3 (go1.collider.bounds.extents.x * 1.5f, 0, go1.collider.bounds.extents.z * 1.5f);
 										}
 								}
@@ -169,7 +169,7 @@ public class LevelCrator : MonoBehaviour
 								} else {
 										// DependsTo is only needed for this check and is dropped
 										// once the ball's object is known to be active.
-										Destroy (go.gameObject.GetComponent<DependsTo>());
+										Destroy (go.GetComponent<DependsTo>());
 								}
 						}
 				}
@@ -181,7 +181,7 @@ public class LevelCrator : MonoBehaviour
 										go.rigidbody.velocity = Physics.gravity;			
 								}				
 						}	
-						t = true;
+						pushed = true;
 				}
 		}
 
@@ -189,12 +189,12 @@ public class LevelCrator : MonoBehaviour
 		{
 				// The loading texture covers the screen until the first gravity push has run, and
 				// again during a redo.
-				if (!t || redoing) {
+				if (!pushed || redoing) {
 						GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), loading_Texture);
 				}
 		}
 
-		float Heighest (Vector3 z)
+		float Highest (Vector3 z)
 		{
 				float t = z.x;
 				if (z.y > t)
@@ -210,7 +210,7 @@ public class LevelCrator : MonoBehaviour
 		public void redo ()
 		{
 				redoing = true;
-				ms = new List<GameObject> ();
+				magicBalls = new List<GameObject> ();
 				objs = new List<GameObject> ();
 		}
 }

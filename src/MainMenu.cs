@@ -173,8 +173,7 @@ public class MainMenu : MonoBehaviour
 						GameObject g = new GameObject ("12345");
 						g.AddComponent<LoadScene> ();
 						DontDestroyOnLoad (g);
-						string s = "story";
-						g.GetComponent<LoadScene> ().Name = s;
+						g.GetComponent<LoadScene> ().Name = "story";
 						Application.LoadLevel ("loading_switch");
 				}
 

@@ -31,37 +31,37 @@ public class MoveInACircleAround : MonoBehaviour
 		// Update is called once per frame
 		void  Update ()
 		{
-				Vector3 temp = new Vector3 ();
+				Vector3 offset = new Vector3 ();
 				if (direction.x == 1) {
-						temp.x = Mathf.Cos (degress) * radius;	
+						offset.x = Mathf.Cos (degress) * radius;	
 				}
 				if (direction.x == 2) {
-						temp.x = Mathf.Sin (degress) * radius;	
+						offset.x = Mathf.Sin (degress) * radius;	
 				}
 				if (direction.x == 0) {
-						temp.x = transform.position.x - M.x;
+						offset.x = transform.position.x - M.x;
 				}
 				if (direction.y == 1) {
-						temp.y = Mathf.Cos (degress) * radius;	
+						offset.y = Mathf.Cos (degress) * radius;	
 				}
 				if (direction.y == 2) {
-						temp.y = Mathf.Sin (degress) * radius;	
+						offset.y = Mathf.Sin (degress) * radius;	
 				}
 				if (direction.y == 0) {
-						temp.y = transform.position.y - M.y;
+						offset.y = transform.position.y - M.y;
 				}
 				if (direction.z == 1) {
-						temp.z = Mathf.Cos (degress) * radius;	
+						offset.z = Mathf.Cos (degress) * radius;	
 				}
 				if (direction.z == 2) {
-						temp.z = Mathf.Sin (degress) * radius;	
+						offset.z = Mathf.Sin (degress) * radius;	
 				}
 				if (direction.z == 0) {
-						temp.z = transform.position.z - M.z;
+						offset.z = transform.position.z - M.z;
 				}
 		
 		
-				transform.position = M + temp;
+				transform.position = M + offset;
 				if (look_at) {
 						transform.LookAt (M);
 				}

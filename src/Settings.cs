@@ -13,10 +13,10 @@ public static class Settings
 	public static void LoadSettings()
 	{
 		if (PlayerPrefs.HasKey("Settings")) {
-			string[] s = PlayerPrefs.GetString("Settings").Split(';');
-			quality = int.Parse(s[0], CultureInfo.InvariantCulture);
-			more_effects = s[1] == "1";
-			volume = float.Parse(s[2], CultureInfo.InvariantCulture);
+			string[] values = PlayerPrefs.GetString("Settings").Split(';');
+			quality = int.Parse(values[0], CultureInfo.InvariantCulture);
+			more_effects = values[1] == "1";
+			volume = float.Parse(values[2], CultureInfo.InvariantCulture);
 		}
 	}
 

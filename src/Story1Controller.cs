@@ -52,8 +52,7 @@ public class Story1Controller : MonoBehaviour {
 		// Kept across the level load so the LoadScene holding the tutorial name still exists in
 		// loading_switch.
 		GameObject.DontDestroyOnLoad (g);
-		var level = "tutorial";
-		g.GetComponent<LoadScene> ().Name = level;
+		g.GetComponent<LoadScene> ().Name = "tutorial";
 		Application.LoadLevel ("loading_switch");
 	}
 }
