@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the design, each through play's scenes.
-public class JobTests : GameTest
+// One test a feature of the game, each through play's scenes.
+public class FeatureTests : GameTest
 {
 	[Fact]
-	public void Job01_StartReachesTheMenuLaidOutForTheScreenAndPlaysMusic()
+	public void StartReachesTheMenuLaidOutForTheScreenAndPlaysMusic()
 	{
 		Screen.SetResolution(1920, 1280, true);
 		Host.Load("loading");
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_StartContinuesTheSavedLevel()
+	public void StartContinuesTheSavedLevel()
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel3");
 		Open("menu");
@@ -41,7 +41,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_NewGameSavesTheFirstLevelAndTellsTheStory()
+	public void NewGameSavesTheFirstLevelAndTellsTheStory()
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel9");
 		Open("menu");
@@ -52,7 +52,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_MapOpensTheLevelsUpToTheSavedOne()
+	public void MapOpensTheLevelsUpToTheSavedOne()
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel2");
 		Open("menu");
@@ -74,7 +74,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_RandomLevelIsBuiltFromItsSeedAndReplayedTheSame()
+	public void RandomLevelIsBuiltFromItsSeedAndReplayedTheSame()
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel17");
 		Open("menu");
@@ -102,7 +102,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_SettingsAreChangedSavedAndAppliedFromTheMenuAndThePause()
+	public void SettingsAreChangedSavedAndAppliedFromTheMenuAndThePause()
 	{
 		Open("menu");
 		Host.Tap(400, 490);
@@ -128,7 +128,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_CreditsShowFor17Seconds()
+	public void CreditsShowFor17Seconds()
 	{
 		Open("menu");
 		Host.Tap(400, 580);
@@ -141,7 +141,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_LoadingScreenLowersASmallAndroidDevice()
+	public void LoadingScreenLowersASmallAndroidDevice()
 	{
 		PlayerPrefs.SetString("Settings", "5;1;1");
 		Host.SetDevice(RuntimePlatform.Android, 64);
@@ -155,7 +155,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_StoryEndsInTheTutorialWhichATapLeaves()
+	public void StoryEndsInTheTutorialWhichATapLeaves()
 	{
 		Open("story");
 		Animator character = Find("Story Character").GetComponent<Animator>();
@@ -187,7 +187,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_LevelControlsWalkAimZoomAndFire()
+	public void LevelControlsWalkAimZoomAndFire()
 	{
 		Open("protolevel1");
 		Host.Run(1.5f);
@@ -216,7 +216,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_ShotWallsCollectTheirBallsAndWinTheLevel()
+	public void ShotWallsCollectTheirBallsAndWinTheLevel()
 	{
 		PlayerPrefs.SetString("AppKeyStore", "protolevel1");
 		Open("protolevel1");
@@ -233,7 +233,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_PauseMenuAndBackgroundFreezeTheLevel()
+	public void PauseMenuAndBackgroundFreezeTheLevel()
 	{
 		Open("protolevel1");
 		Host.Press(KeyCode.Escape);
@@ -260,7 +260,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_FinalLevelIsLostWhenTimeRunsOut()
+	public void FinalLevelIsLostWhenTimeRunsOut()
 	{
 		Open("theFinal");
 		Assert.True(Shown("Coins:0"));
@@ -275,7 +275,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_PushedCrateFallsSlidesAndStopsAndTheMoverMoves()
+	public void PushedCrateFallsSlidesAndStopsAndTheMoverMoves()
 	{
 		Open("protolevel1");
 		GameObject crate = Find("Crate");
